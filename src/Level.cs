@@ -38,6 +38,7 @@ public class Level : MonoBehaviour {
 
 			if(Input.GetMouseButtonDown(0))
 			{
+				Restart();
 			}
 
 		}

@@ -32,7 +32,7 @@ public class Zombie : MonoBehaviour {
 	
 	void LookAtTarget() {
 		if(0 < transform.position.x) {
-			transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(-Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
 		}
 		else if(0 > transform.position.x) {
 			transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
