@@ -111,7 +111,7 @@ public static class Program
 		text.AddComponent<TextMesh>();
 		text.AddComponent<ShowDamage>();
 
-		var body = Sprite("Player", Vector3.zero);
+		var body = Make("Player", Vector3.zero);
 		body.tag = "Player";
 		var player = body.AddComponent<Player>();
 		var score = body.AddComponent<Score>();

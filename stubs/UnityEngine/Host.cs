@@ -47,6 +47,7 @@ namespace UnityEngine
 			routines.Clear();
 			started.Clear();
 			touching.Clear();
+			Physics.ignored.Clear();
 			Application.next = null;
 			Application.loadedLevelName = level;
 			LevelLoaded(level);
@@ -65,7 +66,7 @@ namespace UnityEngine
 					routines.Remove(r);
 					Resume(r.owner, r.routine);
 				}
-			Call(null);
+			Behaviours();
 			Trigger();
 			Drawn.Clear();
 			GUI.EndGroup();
@@ -85,15 +86,20 @@ namespace UnityEngine
 				routines.Add((owner, routine, frame + 1, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 		}
 
-		// Start goes once to each behaviour before anything else does.
-		static void Call(string message)
+		// The active behaviours; Start goes once to each before anything else does.
+		static MonoBehaviour[] Behaviours()
 		{
 			var behaviours = Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 			foreach (var b in behaviours)
 				if (started.Add(b))
 					Send(b, "Start");
-			if (message != null)
-				foreach (var b in behaviours.Where(b => b.gameObject.Live))
+			return behaviours;
+		}
+
+		static void Call(string message)
+		{
+			foreach (var b in Behaviours())
+				if (b.gameObject.Live)
 					Send(b, message);
 		}
 

@@ -8,10 +8,9 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		string objectName;
 		internal bool destroyed;
 
-		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public virtual string name { get; set; }
 		internal virtual bool Gone => destroyed;
 
 		// A destroyed object equals null and is false, as in Unity.

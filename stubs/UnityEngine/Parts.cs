@@ -41,7 +41,6 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute
 	{
 	}
@@ -56,7 +55,7 @@ namespace UnityEngine
 	// GUI rects count y from the top; each item drawn is kept, clipped to the group, in Host.Drawn.
 	public static class GUI
 	{
-		internal static Rect group;
+		static Rect group;
 
 		public static void Label(Rect position, Texture2D image) => Draw(position, image ? image.name : "");
 		public static void Label(Rect position, string text, GUIStyle style) => Draw(position, text);

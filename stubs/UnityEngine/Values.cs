@@ -39,8 +39,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDistanceDelta ? target : current + d * (maxDistanceDelta / m);
 		}
-
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	public struct Quaternion
