@@ -258,7 +258,7 @@ public class JobTests
 		var granade = Named("Granade(Clone)").Single();
 		var bullet = granade.GetComponent<Bullet>();
 		Assert.Equal((30, 15f, 0f), (bullet.Damage, bullet.Range, bullet.Speed));
-		Assert.Equal(0, (granade.transform.rotation * (Vector3.forward * 500) - granade.GetComponent<Rigidbody>().force).magnitude, 3);
+		Assert.Equal(0, Vector3.Distance(granade.transform.rotation * (Vector3.forward * 500), granade.GetComponent<Rigidbody>().force), 3);
 	}
 
 	[Fact]
