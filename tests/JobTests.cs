@@ -111,6 +111,14 @@ public class JobTests
 	{
 		Play("Practice", "click 740 450", "wait 0.1");
 		Assert.Equal("Level", Application.loadedLevelName);
+		// Pressed while the dead player fades or after game over, the reloaded level is played again.
+		foreach (var fade in new[] { "wait 0.5", "wait 5" })
+		{
+			Player.takeDamage(100);
+			Run(fade, "click 740 450", "wait 0.1", "touch 1 80 40", "wait 1", "lift 1", "wait 0.1");
+			Assert.Equal(("Level", false), (Application.loadedLevelName, Level.dead));
+			Assert.True(Player.transform.position.x < -1);
+		}
 	}
 
 	[Fact]
