@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class ShowDamage : MonoBehaviour
 {
@@ -6,19 +7,19 @@ public class ShowDamage : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(this.Expire());
+        StartCoroutine(Expire());
     }
 
     private void Update()
     {
         // Moves along local up, one unit per second.
-        base.transform.Translate(Vector3.up * this.speed * Time.deltaTime);
+        transform.Translate(Vector3.up * speed * Time.deltaTime);
     }
 
-    private System.Collections.IEnumerator Expire()
+    private IEnumerator Expire()
     {
         // Scaled time, so a zero timeScale keeps it alive.
         yield return new WaitForSeconds(2f);
-        Object.Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 }
