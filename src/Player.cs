@@ -150,16 +150,16 @@ public class Player : MonoBehaviour {
 		pos++;
 		// Alternates sides; Random.Range(0,5) gives 0 to 4, so the offset is up to 0.4 units left
 		// or right.
-		int pos1 = pos % 2;
+		int side = pos % 2;
 
 		float rPos = Random.Range(0,5);
 		rPos = rPos / 10;
 
-		if(pos1 == 1)
+		if(side == 1)
 			rPos = -rPos;
 
-		Vector3 pos2 = new Vector3(transform.position.x + rPos, transform.position.y + transform.localScale.y/2, transform.position.z);
-		GameObject tempDamage = Instantiate(DamagePrefab, pos2, Quaternion.identity) as GameObject;
+		Vector3 offset = new Vector3(transform.position.x + rPos, transform.position.y + transform.localScale.y/2, transform.position.z);
+		GameObject tempDamage = Instantiate(DamagePrefab, offset, Quaternion.identity) as GameObject;
 		tempDamage.GetComponent<TextMesh>().text = "" + damage;
 		tempDamage.GetComponent<TextMesh>().color = Color.red;
 	}

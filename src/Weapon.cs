@@ -180,8 +180,8 @@ public class Weapon : MonoBehaviour {
 			Instantiate(GunAudio[0], Muzzle.transform.position, transform.rotation);
 			
 			lastShot = Time.time;
-			GameObject go2 = Instantiate(MuzzleFlash, Muzzle.transform.position, transform.rotation) as GameObject;
-			go2.transform.parent = transform;
+			GameObject flash = Instantiate(MuzzleFlash, Muzzle.transform.position, transform.rotation) as GameObject;
+			flash.transform.parent = transform;
 			Ammo--;
 			totalRoundsFired++;
 			// Rounds holds the whole allowance from loadGun (e.g. magazine 30 times 4 gives 120),

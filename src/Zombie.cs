@@ -165,12 +165,12 @@ public class Zombie : MonoBehaviour {
 		pos++;
 		// Alternating calls mirror the random offset, so consecutive numbers spread to opposite
 		// sides.
-		int getPos = pos % 2;
+		int side = pos % 2;
 		float xOffset = Random.Range(0, 5);
 		float yOffset = Random.Range(0, 5);
 		xOffset /= 10;
 		yOffset /= 10;
-		if(getPos == 1) {
+		if(side == 1) {
 			xOffset = -xOffset;
 			yOffset = -yOffset;
 		}
